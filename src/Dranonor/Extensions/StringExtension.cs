@@ -1,0 +1,21 @@
+#region using
+using System;
+#endregion usind 
+namespace Dranonor.Extensions {
+	//文字列を拡張する クラス
+	public static class StringExtension {
+		//分割した文字列配列を返す
+		public static string[] StrSplit(this string selfStr, string splitStr) {
+			string[] str = new string[] {splitStr};
+			return (selfStr.Split(str, StringSplitOptions.None));
+		}
+		//アセットパスへ変換する
+		public static string AbsoluteToAssetsPath(this string self) {
+			return(self.Replace("\\", "/").Replace(UnityEngine.Application.dataPath, "Assets"));
+		}
+		//アセットパスから絶対パスへ変換する
+		public static string AssetsToAbsolutePath(this string self) {
+			return(self.Replace("Assets", UnityEngine.Application.dataPath).Replace("/", "\\"));
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using System.Collections;
+using UnityEngine;
+
+namespace Dranonor
+{
+    public interface ISceneBase
+    {
+        IEnumerator Out();
+        IEnumerator Exit();
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+namespace Dranonor.Utillity {
+    public class NStateMachineBehaviour : StateMachineBehaviour {
+        public delegate void OnAnimatorEvent(Animator animator, AnimatorStateInfo stateInfo, int layer);
+        public OnAnimatorEvent OnStateEnterEvent;
+        public OnAnimatorEvent OnStateExitEvent;
+        public OnAnimatorEvent OnStateUpdateEvent;
+        public OnAnimatorEvent OnStateMoveEvent;
+        public OnAnimatorEvent OnStateIKEvent;
+        public OnAnimatorEvent OnStateEndEvent;
+        public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+            OnStateEnterEvent?.Invoke(animator, stateInfo, layerIndex);
+        }
+        public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+            OnStateExitEvent?.Invoke(animator, stateInfo, layerIndex);
+        }
+        public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+            OnStateUpdateEvent?.Invoke(animator, stateInfo, layerIndex);
+            if (!stateInfo.loop && stateInfo.normalizedTime >= 1 && animator.GetCurrentAnimatorClipInfo(layerIndex).Length != 0) {
+                OnStateEndEvent?.Invoke(animator, stateInfo, layerIndex);
+            }
+        }
+        public override void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+            OnStateMoveEvent?.Invoke(animator, stateInfo, layerIndex);
+        }
+        public override void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+            OnStateIKEvent?.Invoke(animator, stateInfo, layerIndex);
+        }
+    }
+}
