@@ -1,11 +1,11 @@
-using Dranonor;
+using Dranonor.Phase;
 
 namespace Script.Main.Phase
 {
     /// <summary>
-    /// Main game phase; it adds no members to APhaseBase.
+    /// Main game phase; it adds no members to AScenePhase.
     /// </summary>
-    public class MainPhase : APhaseBase
+    public class MainPhase : AScenePhase
     {
         
     }
