@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using Michsky.UI.ModernUIPack;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class ButtonTests
+{
+    static ButtonManagerBasic Button(bool useRipple)
+    {
+        var button = new GameObject("Button").AddComponent<ButtonManagerBasic>();
+        button.normalText = new GameObject("Text").AddComponent<TextMeshProUGUI>();
+        button.rippleParent = new GameObject("Ripples");
+        button.rippleParent.transform.SetParent(button.transform);
+        new GameObject("Label").transform.SetParent(button.transform);
+        button.soundSource = button.gameObject.AddComponent<AudioSource>();
+        button.enableButtonSounds = true;
+        button.hoverSound = Host.Clip("Hover", 1);
+        button.clickSound = Host.Clip("Click", 1);
+        button.buttonText = "Play";
+        button.useRipple = useRipple;
+        Host.Frames(1);
+        return button;
+    }
+
+    [Fact]
+    public void ClickHoverAndPressWithARippleThatGrowsFadesAndGoes()
+    {
+        var button = Button(true);
+        var events = new List<string>();
+        button.clickEvent.AddListener(() => events.Add("click " + button.soundSource.oneShots.Count));
+        button.hoverEvent.AddListener(() => events.Add("hover"));
+        Assert.Equal("Play", button.normalText.text);
+
+        button.buttonVar.onClick.Invoke();
+        Assert.Equal(new[] { "click 0" }, events);
+        Assert.Equal(button.clickSound, Assert.Single(button.soundSource.oneShots));
+
+        button.OnPointerDown(new PointerEventData());
+        Assert.Equal(0, button.rippleParent.transform.childCount);
+        button.OnPointerEnter(new PointerEventData());
+        button.OnPointerEnter(new PointerEventData());
+        Assert.Equal(new[] { "click 0", "hover", "hover" }, events);
+        Assert.Equal(button.hoverSound, button.soundSource.oneShots[2]);
+
+        Input.mousePosition = new Vector3(5, 6, 0);
+        button.OnPointerDown(new PointerEventData());
+        var ripple = button.rippleParent.transform.GetChild(0);
+        Assert.Equal(0, button.rippleParent.transform.GetSiblingIndex());
+        Assert.Equal(5f, ripple.position.x);
+        Host.Frames(8);
+        Assert.Equal(2f, ripple.localScale.x);
+        Assert.Equal(0.5f, ripple.GetComponent<UnityEngine.UI.Image>().color.a);
+        Host.Frames(8);
+        Assert.Equal(0, button.rippleParent.transform.childCount);
+        Assert.True(ripple == null);
+    }
+
+    [Fact]
+    public void ButtonKeepsCustomTextSkipsHoverSoundWhenNotInteractableAndDropsTheRippleParentWithRipplesOff()
+    {
+        var button = new GameObject("Button").AddComponent<ButtonManagerBasic>();
+        button.normalText = new GameObject("Text").AddComponent<TextMeshProUGUI>();
+        button.normalText.text = "Custom";
+        button.useCustomContent = true;
+        button.rippleParent = new GameObject("Ripples");
+        button.useRipple = false;
+        button.enableButtonSounds = true;
+        button.soundSource = button.gameObject.AddComponent<AudioSource>();
+        Host.Frames(1);
+
+        Assert.Equal("Custom", button.normalText.text);
+        Assert.True(button.rippleParent == null);
+        button.buttonVar.interactable = false;
+        button.OnPointerEnter(new PointerEventData());
+        Assert.Empty(button.soundSource.oneShots);
+    }
+}
