@@ -6,6 +6,7 @@ using Dranonor.Audio;
 using Dranonor.AudioManager;
 using Script.Addressable;
 using UnityEngine;
+using UnityEngine.AddressableAssets;
 using Xunit;
 
 public class AudioTests
@@ -170,6 +171,43 @@ public class AudioTests
         manager.SeManager.StopDel();
         Assert.Empty(Host.Playing(2));
         Assert.All(Host.Sources(2), s => Assert.Null(s.clip));
+    }
+
+    [Fact]
+    public void MePlaysAndStopsWithNoArgument()
+    {
+        var manager = Host.Audio();
+        manager.MeManager.Play(Host.Clip("Fanfare", 5));
+        Assert.Single(Host.Playing(3));
+        manager.MeManager.Stop();
+        Assert.Empty(Host.Playing(3));
+    }
+
+    [Fact]
+    public void VoicesPlayUnderIdsChangeVolumeByIdAndStopWithNoArgument()
+    {
+        var manager = Host.Audio();
+        manager.VoiceManager.Play(Host.Clip("Hello", 5), new VoiceManager.PlayParam { ID = "hero" });
+        manager.VoiceManager.Play(Host.Clip("Bye", 5), new VoiceManager.PlayParam { ID = "villain" });
+        Assert.Equal("Hello", manager.VoiceManager.GetPlayName("hero"));
+        manager.VoiceManager.VolumeChange("villain", 0.5f);
+        Assert.Equal(0.35f, Host.Playing(4).Find(s => s.clip.name == "Bye").volume, 3);
+        manager.VoiceManager.Stop();
+        Assert.Empty(Host.Playing(4));
+    }
+
+    [Fact]
+    public void DestroyingTheAudioManagerReleasesEveryLoadedClip()
+    {
+        var manager = Host.Audio((ResPath.Audio.Bgm._BGM, Host.Clip("BGM", 10)), ("Audio/Se/Shot", Host.Clip("Shot", 1)));
+        manager.BgmManager.Play(ResPath.Audio.Bgm._BGM);
+        manager.SeManager.Play("Audio/Se/Shot");
+        int releases = Addressables.ReleaseCount;
+        UnityEngine.Object.Destroy(manager.gameObject);
+
+        Assert.Equal(releases + 2, Addressables.ReleaseCount);
+        Assert.Empty(manager.AddressableAudioKeep);
+        Assert.Empty(manager.AddressableReleaseActions);
     }
 
     [Fact]

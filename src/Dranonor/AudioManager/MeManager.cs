@@ -28,6 +28,9 @@ namespace Dranonor.AudioManager{
 		}
 		//停止
 		public void Stop(StopParam param=null) {
+			if(param==null) {
+				param=new StopParam();
+			}
 			_audioManagement.Stop(param);
 		}
 		//ME再生用引数 クラス

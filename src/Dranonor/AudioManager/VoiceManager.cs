@@ -36,6 +36,9 @@ namespace Dranonor.AudioManager{
         }
         //停止
         public void Stop(StopParam stopParam=null) {
+            if(stopParam==null) {
+                stopParam=new StopParam();
+            }
             _audioManagement.Stop(stopParam);
         }
         //ボイス再生用引数 クラス

@@ -135,10 +135,9 @@ namespace Script.Addressable
                 if (handle.Result != null)
                 {
                     result = handle.Result;
-                    onCompleted?.Invoke(result, this);
-                    // Set only on success and after onCompleted returns, so it is still null
-                    // inside that callback.
+                    // Set only on success, before onCompleted, so that callback can record it.
                     releaseAction = () => Addressables.Release(load);
+                    onCompleted?.Invoke(result, this);
                 }
                 else
                 {
