@@ -24,6 +24,10 @@ public class ButtonTests
         return button;
     }
 
+    // As Unity's event system does, pointer events reach an enabled button only.
+    static void Enter(ButtonManagerBasic button) { if (button.enabled) button.OnPointerEnter(new PointerEventData()); }
+    static void Down(ButtonManagerBasic button) { if (button.enabled) button.OnPointerDown(new PointerEventData()); }
+
     [Fact]
     public void ClickHoverAndPressWithARippleThatGrowsFadesAndGoes()
     {
@@ -37,15 +41,15 @@ public class ButtonTests
         Assert.Equal(new[] { "click 0" }, events);
         Assert.Equal(button.clickSound, Assert.Single(button.soundSource.oneShots));
 
-        button.OnPointerDown(new PointerEventData());
+        Down(button);
         Assert.Equal(0, button.rippleParent.transform.childCount);
-        button.OnPointerEnter(new PointerEventData());
-        button.OnPointerEnter(new PointerEventData());
+        Enter(button);
+        Enter(button);
         Assert.Equal(new[] { "click 0", "hover", "hover" }, events);
         Assert.Equal(button.hoverSound, button.soundSource.oneShots[2]);
 
         Input.mousePosition = new Vector3(5, 6, 0);
-        button.OnPointerDown(new PointerEventData());
+        Down(button);
         var ripple = button.rippleParent.transform.GetChild(0);
         Assert.Equal(0, button.rippleParent.transform.GetSiblingIndex());
         Assert.Equal(5f, ripple.position.x);
@@ -72,8 +76,13 @@ public class ButtonTests
 
         Assert.Equal("Custom", button.normalText.text);
         Assert.True(button.rippleParent == null);
+        int hovers = 0;
+        button.hoverEvent.AddListener(() => hovers++);
         button.buttonVar.interactable = false;
-        button.OnPointerEnter(new PointerEventData());
+        Enter(button);
+        Down(button);
+        Enter(button);
+        Assert.Equal(2, hovers);
         Assert.Empty(button.soundSource.oneShots);
     }
 }

@@ -125,12 +125,6 @@ namespace Michsky.UI.ModernUIPack
                 // Ripples only start while the pointer is over the button.
                 if (isPointerOn == true) { CreateRipple(Input.mousePosition); }
             }
-            else
-            {
-                // A disabled component gets no more pointer events, so hover sounds and hoverEvent
-                // stop after the first press.
-                this.enabled = false;
-            }
         }
 
         public void OnPointerEnter(PointerEventData eventData)
