@@ -39,23 +39,22 @@ namespace Dranonor.Phase{
 		}
 		//フェーズを破棄する
 		public void ExitPhase() {
-			_phase?.PhaseEnd();
+			if(_phase!=null) {
+				_sceneMonoBehaviour.StartCoroutine(_phase.PhaseEnd());
+			}
 			_phase=null;
 		}
 		//Update内で実行
 		public void Update() {
 			_phase?.PhaseUpdate();
-			_phase?.ScenePhaseManager.Update();
 		}
 		//FixedUpdate内で実行
 		public void FixedUpdate() {
 			_phase?.PhaseFixedUpdate();
-			_phase?.ScenePhaseManager.FixedUpdate();
 		}
 		//LateUpdate内で実行
 		public void LateUpdate() {
 			_phase?.PhaseLateUpdate();
-			_phase?.ScenePhaseManager.LateUpdate();
 		}
 	}
 }
