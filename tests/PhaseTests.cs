@@ -1,6 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using Dranonor.Phase;
+using Script.Main;
+using Script.Main.Phase;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +24,18 @@ public class PhaseTests
             log.Add(entry);
             yield break;
         }
+    }
+
+    [Fact]
+    public void MainSceneEntersMainPhaseAndHandsItsUpdateOn()
+    {
+        var scene = new GameObject("MainScene").AddComponent<MainScene>();
+        Host.Frames(2);
+        var phase = Assert.IsType<MainPhase>(scene.ScenePhaseManager.Phase);
+        int updates = 0;
+        phase.PhaseUpdateAction = () => updates++;
+        Host.Frames(1);
+        Assert.Equal(1, updates);
     }
 
     [Fact]
