@@ -7,7 +7,12 @@ using Xunit;
 
 public class ButtonTests
 {
-    static ButtonManagerBasic Button(bool useRipple)
+    // As Unity's event system does, pointer events reach an enabled button only.
+    static void Enter(ButtonManagerBasic button) { if (button.enabled) button.OnPointerEnter(new PointerEventData()); }
+    static void Down(ButtonManagerBasic button) { if (button.enabled) button.OnPointerDown(new PointerEventData()); }
+
+    [Fact]
+    public void ClickHoverAndPressWithARippleThatGrowsFadesAndGoes()
     {
         var button = new GameObject("Button").AddComponent<ButtonManagerBasic>();
         button.normalText = new GameObject("Text").AddComponent<TextMeshProUGUI>();
@@ -19,19 +24,7 @@ public class ButtonTests
         button.hoverSound = Host.Clip("Hover", 1);
         button.clickSound = Host.Clip("Click", 1);
         button.buttonText = "Play";
-        button.useRipple = useRipple;
         Host.Frames(1);
-        return button;
-    }
-
-    // As Unity's event system does, pointer events reach an enabled button only.
-    static void Enter(ButtonManagerBasic button) { if (button.enabled) button.OnPointerEnter(new PointerEventData()); }
-    static void Down(ButtonManagerBasic button) { if (button.enabled) button.OnPointerDown(new PointerEventData()); }
-
-    [Fact]
-    public void ClickHoverAndPressWithARippleThatGrowsFadesAndGoes()
-    {
-        var button = Button(true);
         var events = new List<string>();
         button.clickEvent.AddListener(() => events.Add("click " + button.soundSource.oneShots.Count));
         button.hoverEvent.AddListener(() => events.Add("hover"));
