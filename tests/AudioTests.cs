@@ -89,6 +89,7 @@ public class AudioTests
         var resumed = Assert.Single(Host.Playing(0));
         Assert.Same(clip, resumed.clip);
         Assert.Equal(1f, resumed.time);
+        Assert.Equal(0.7f, resumed.volume, 3);
     }
 
     [Fact]
@@ -130,18 +131,21 @@ public class AudioTests
         var clip = Host.Clip("Rain", 1);
         manager.BgsManager.Play(clip);
         var source = Assert.Single(Host.Playing(1));
+        manager.MasterVolume = 0.5f;
         Assert.True(source.loop);
         manager.BgsManager.VolumeChange(volume: 0.5f);
-        Assert.Equal(0.35f, source.volume, 3);
+        Assert.Equal(0.175f, source.volume, 3);
 
         manager.BgsManager.Stop(new BgsManager.StopParam { FadeOutTime = 0.5f });
         Host.Frames(4);
         Assert.Empty(Host.Playing(1));
         manager.BgsManager.RePlay();
         Assert.Same(clip, Assert.Single(Host.Playing(1)).clip);
-        manager.BgsManager.StopDel();
-        Assert.Empty(Host.Playing(1));
+        manager.BgsManager.StopDel(new BgsManager.StopParam { FadeOutTime = 0.5f });
+        Host.Frames(4);
         Assert.Null(source.clip);
+        manager.BgsManager.RePlay();
+        Assert.Empty(Host.Playing(1));
     }
 
     [Fact]
@@ -190,10 +194,17 @@ public class AudioTests
         manager.VoiceManager.Play(Host.Clip("Hello", 5), new VoiceManager.PlayParam { ID = "hero" });
         manager.VoiceManager.Play(Host.Clip("Bye", 5), new VoiceManager.PlayParam { ID = "villain" });
         Assert.Equal("Hello", manager.VoiceManager.GetPlayName("hero"));
+        Assert.Equal("", manager.VoiceManager.GetPlayName("nobody"));
         manager.VoiceManager.VolumeChange("villain", 0.5f);
         Assert.Equal(0.35f, Host.Playing(4).Find(s => s.clip.name == "Bye").volume, 3);
         manager.VoiceManager.Stop();
         Assert.Empty(Host.Playing(4));
+        Assert.Equal("", manager.VoiceManager.GetPlayName("hero"));
+
+        // Every source holds an ID: the next voice takes one over.
+        foreach (var id in new[] { "a", "b", "c", "d" })
+            manager.VoiceManager.Play(Host.Clip(id, 5), new VoiceManager.PlayParam { ID = id });
+        Assert.Equal("d", manager.VoiceManager.GetPlayName("d"));
     }
 
     [Fact]

@@ -28,7 +28,12 @@ namespace Dranonor.AudioManager{
         }
         //再生名を取得
         public string GetPlayName(string id) {
-			return _audioManagement.GetAudioComponent(id).audioSource.clip.name;
+			var audioCom=_audioManagement.GetAudioComponent(id);
+			//再生していなかったら空文字を返す
+			if(audioCom==null || audioCom.audioSource.clip==null) {
+				return "";
+			}
+			return audioCom.audioSource.clip.name;
         }
         //ボリューム変更
         public void VolumeChange(string id,float volume) {

@@ -54,6 +54,9 @@ namespace Dranonor.Class.Audio {
 		}
 		//自身のボリューム
 		public float MyVolume {
+			get {
+				return _myVolume;
+			}
 			set {
 				_myVolume=value;
 				//マネージャーのボリュームもあわせて適用する
@@ -71,7 +74,7 @@ namespace Dranonor.Class.Audio {
 				if(_isFading) {
 					return;
 				}
-				audioSource.volume=_myVolume*_managerVolume;
+				audioSource.volume=_myVolume*_managerVolume*Singleton_MonoBehaviour<N_AudioManager>.Instance.MasterVolume;
 			}
 		}
 		//再生が完了しているかフラグ
@@ -139,6 +142,10 @@ namespace Dranonor.Class.Audio {
 				_isFading = false;
 				//再生を止める
 				audioSource.Stop();
+				//削除フラグが立っていたらクリップも外す
+				if(IsDelFlg) {
+					audioSource.clip=null;
+				}
 			};
 		}
 		//フェードを初期化する

@@ -60,7 +60,7 @@ namespace Dranonor.Class.Audio {
 				//オーディオを取得し再生
 				AddressableAsset<AudioClip>.LoadAsync(audioPath,(result,data)=>{
 					PlayAudioClip(result,playParam);
-					N_AudioManager.Instance.AddressableAudioKeep.Add(audioPath,result);
+					N_AudioManager.Instance.AddressableAudioKeep[audioPath]=result;
 					N_AudioManager.Instance.AddressableReleaseActions.Add(data.releaseAction);
 				},()=>{
 					Debug.Log("AudioPlay：再生失敗:"+audioPath);
@@ -91,7 +91,8 @@ namespace Dranonor.Class.Audio {
 				existSameAudios.OrderByDescending(x => x.audioSource.time).ToList()[0].audioSource.time = 0;
 				return;
 			}
-			while(true) {
+			//一周してもIDの無いAudioSourceが無ければ_counter位置を使う
+			for(int i=0;i<_audioComponents.Count;i++) {
 				//_counter位置のパラメーターにIDが無かったら抜ける
 				if(_audioComponents[_counter].ID=="") {
 					break;
@@ -246,7 +247,7 @@ namespace Dranonor.Class.Audio {
 			//コンストラクタ
 			public SaveAudioData(AudioComponent audioComponent) {
 				_id    =audioComponent.ID;
-				_volume=audioComponent.audioSource.volume;
+				_volume=audioComponent.MyVolume;
 				_pitch =audioComponent.audioSource.pitch;
 				_time  =audioComponent.audioSource.time;
 				_loop  =audioComponent.audioSource.loop;
@@ -263,6 +264,7 @@ namespace Dranonor.Class.Audio {
 				get {
 					return new PlayParam(){
 						Volume  =_volume,
+						Pitch   =_pitch,
 						LoopFlg =_loop,
 						StartTime=_time,
 						ID      =_id
