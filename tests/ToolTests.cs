@@ -132,7 +132,12 @@ public class ToolTests
         behaviour.OnStateUpdate(animator, new AnimatorStateInfo { normalizedTime = 0.5f }, 0);
         behaviour.OnStateUpdate(animator, new AnimatorStateInfo { normalizedTime = 1, loop = true }, 0);
         behaviour.OnStateUpdate(animator, new AnimatorStateInfo { normalizedTime = 1 }, 0);
-        Assert.Equal(new[] { "update", "update", "update", "update", "end 1" }, seen);
+        behaviour.OnStateUpdate(animator, new AnimatorStateInfo { normalizedTime = 1.5f }, 0);
+        Assert.Equal(new[] { "update", "update", "update", "update", "end 1", "update" }, seen);
+        seen.Clear();
+        behaviour.OnStateEnter(animator, new AnimatorStateInfo(), 0);
+        behaviour.OnStateUpdate(animator, new AnimatorStateInfo { normalizedTime = 1 }, 0);
+        Assert.Equal(new[] { "enter", "update", "end 1" }, seen);
     }
 
     class Record
@@ -143,6 +148,8 @@ public class ToolTests
         public Record(string text) { this.text = text; }
         public string Text => text;
     }
+
+    class Tagged : Record { public string Tag; }
 
     [Fact]
     public void DataExtensionsReadRowsWriteTablesCopyAndSplit()
@@ -171,11 +178,13 @@ public class ToolTests
         Assert.NotSame(original, copy);
         Assert.Equal(3, copy.Number);
         Assert.Equal("kept", copy.Text);
+        Record tagged = new Tagged { Tag = "t" };
+        Assert.Equal("t", Assert.IsType<Tagged>(tagged.DeepCopy()).Tag);
 
         Assert.Equal(new[] { "a", "b", "", "c" }, "a::b::::c".StrSplit("::"));
-        string absolute = "Assets/Audio/BGM.ogg".AssetsToAbsolutePath();
-        Assert.Equal(Application.dataPath.Replace("/", "\\") + "\\Audio\\BGM.ogg", absolute);
-        Assert.Equal("Assets/Audio/BGM.ogg", absolute.AbsoluteToAssetsPath());
+        string absolute = "Assets/MyAssets/BGM.ogg".AssetsToAbsolutePath();
+        Assert.Equal(Application.dataPath.Replace("/", "\\") + "\\MyAssets\\BGM.ogg", absolute);
+        Assert.Equal("Assets/MyAssets/BGM.ogg", absolute.AbsoluteToAssetsPath());
     }
 
     [Fact]

@@ -15,7 +15,8 @@ namespace Dranonor.Extensions {
 		}
 		//アセットパスから絶対パスへ変換する
 		public static string AssetsToAbsolutePath(this string self) {
-			return(self.Replace("Assets", UnityEngine.Application.dataPath).Replace("/", "\\"));
+			//先頭のAssetsだけを置き換える
+			return((self.StartsWith("Assets") ? UnityEngine.Application.dataPath + self.Substring("Assets".Length) : self).Replace("/", "\\"));
 		}
 	}
 }

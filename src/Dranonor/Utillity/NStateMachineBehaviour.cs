@@ -8,7 +8,10 @@ namespace Dranonor.Utillity {
         public OnAnimatorEvent OnStateMoveEvent;
         public OnAnimatorEvent OnStateIKEvent;
         public OnAnimatorEvent OnStateEndEvent;
+        //終了イベントを実行済みか
+        private bool _isEnded;
         public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+            _isEnded = false;
             OnStateEnterEvent?.Invoke(animator, stateInfo, layerIndex);
         }
         public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
@@ -16,7 +19,8 @@ namespace Dranonor.Utillity {
         }
         public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
             OnStateUpdateEvent?.Invoke(animator, stateInfo, layerIndex);
-            if (!stateInfo.loop && stateInfo.normalizedTime >= 1 && animator.GetCurrentAnimatorClipInfo(layerIndex).Length != 0) {
+            if (!_isEnded && !stateInfo.loop && stateInfo.normalizedTime >= 1 && animator.GetCurrentAnimatorClipInfo(layerIndex).Length != 0) {
+                _isEnded = true;
                 OnStateEndEvent?.Invoke(animator, stateInfo, layerIndex);
             }
         }
