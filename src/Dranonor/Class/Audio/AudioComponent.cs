@@ -74,7 +74,7 @@ namespace Dranonor.Class.Audio {
 				if(_isFading) {
 					return;
 				}
-				audioSource.volume=_myVolume*_managerVolume*Singleton_MonoBehaviour<N_AudioManager>.Instance.MasterVolume;
+				audioSource.volume=_myVolume*_managerVolume*N_AudioManager.Instance.MasterVolume;
 			}
 		}
 		//再生が完了しているかフラグ
@@ -95,8 +95,8 @@ namespace Dranonor.Class.Audio {
 				audioSource.pitch=_playParam.Pitch*Time.timeScale;
 			}
 			//ループ設定用の処理
-			if(Singleton_MonoBehaviour<N_AudioManager>.Instance.LoopSetting!=null) {
-				Singleton_MonoBehaviour<N_AudioManager>.Instance.LoopSetting.AudioLoopSetting(audioSource);
+			if(N_AudioManager.Instance.LoopSetting!=null) {
+				N_AudioManager.Instance.LoopSetting.AudioLoopSetting(audioSource);
 			}
 			//再生が完了している場合
 			if(!_befFihished && IsFihished && StopAction!=null) {
@@ -115,7 +115,7 @@ namespace Dranonor.Class.Audio {
 		public void FadeIn(float fadeTime) {
 			audioSource.volume=0;
 			//マネージャーと自身のボリュームとマスターボリュームを掛け合わせる
-			var volume=_managerVolume*_myVolume*Singleton_MonoBehaviour<N_AudioManager>.Instance.MasterVolume;
+			var volume=_managerVolume*_myVolume*N_AudioManager.Instance.MasterVolume;
 			//フェード中に設定
 			_isFading=true;
 			//存在するTweenを止める
@@ -155,7 +155,7 @@ namespace Dranonor.Class.Audio {
 			//存在するTweenを止める
 			audioSource.DOKill();
 			//マネージャーと自身のボリュームとマスターボリュームを掛け合わせる
-			audioSource.volume=_managerVolume*_myVolume*Singleton_MonoBehaviour<N_AudioManager>.Instance.MasterVolume;
+			audioSource.volume=_managerVolume*_myVolume*N_AudioManager.Instance.MasterVolume;
 		}
 	}
 }
