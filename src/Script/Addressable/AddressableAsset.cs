@@ -40,9 +40,9 @@ namespace Script.Addressable
                 // Exist compares against these strings, so it needs initialization to have
                 // completed first.
                 paths = handle.Result.Keys.Select(v => v.ToString()).ToList();
-                foreach (var edon in _onCompActions)
+                foreach (var onCompAction in _onCompActions)
                 {
-                    edon.Invoke();
+                    onCompAction.Invoke();
                 }
                 _onCompActions = new List<Action>();
             };

@@ -284,10 +284,10 @@ namespace Dranonor.Class.Audio {
 				return;
 			}
 			//ループ設定分回る
-			foreach(Dranonor.Audio.BGMLoop bGMLoop in BGMLoops) {
+			foreach(Dranonor.Audio.BGMLoop bgmLoop in BGMLoops) {
 				//Audio名と一致するかそれがループ終了秒になっていたらループ開始秒に戻す
-				if(audioSource.clip!=null && bGMLoop.name==audioSource.clip.name && audioSource.time>=bGMLoop.loopEndTime) {
-					audioSource.time=bGMLoop.loopStartTime;
+				if(audioSource.clip!=null && bgmLoop.name==audioSource.clip.name && audioSource.time>=bgmLoop.loopEndTime) {
+					audioSource.time=bgmLoop.loopStartTime;
 				}
 			}
 		}
