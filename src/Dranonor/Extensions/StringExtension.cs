@@ -6,8 +6,7 @@ namespace Dranonor.Extensions {
 	public static class StringExtension {
 		//分割した文字列配列を返す
 		public static string[] StrSplit(this string selfStr, string splitStr) {
-			string[] str = new string[] {splitStr};
-			return (selfStr.Split(str, StringSplitOptions.None));
+			return selfStr.Split(new string[] {splitStr}, StringSplitOptions.None);
 		}
 		//アセットパスへ変換する
 		public static string AbsoluteToAssetsPath(this string self) {
